@@ -1,0 +1,50 @@
+using System.Windows.Controls;
+using System.Windows;
+using BririTor.Common.I18N;
+
+namespace BririTor.Common.UserControls
+{
+    /// <summary>
+    /// Interaction logic for LNVRServerLogin.xaml
+    /// </summary>
+    public partial class LNVRServerLogin : UserControl
+    {
+        public LNVRServerLogin()
+        {
+            InitializeComponent();
+        }
+
+        private void TextBox_GotFocus(object sender, RoutedEventArgs e)
+        {
+            (sender as TextBox).SelectionStart = (sender as TextBox).Text.Length;
+            (sender as TextBox).SelectAll();
+        }
+
+        private void TextBox_GotMouseFocus(object sender, RoutedEventArgs e)
+        {
+            (sender as TextBox).SelectionStart = (sender as TextBox).Text.Length;
+            (sender as TextBox).SelectAll();
+        }
+
+        private void PasswordBox_GotFocus(object sender, RoutedEventArgs e)
+        {
+            (sender as PasswordBox).SelectAll();
+        }
+
+        private void PasswordBox_GotMouseFocus(object sender, RoutedEventArgs e)
+        {
+            (sender as PasswordBox).SelectAll();
+        }
+
+        private void setNewLNVRServerAddress_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (setNewLNVRServerAddress.Text.Trim().Equals(""))
+            {
+                buttonConfirmChangeLNVRServer.IsEnabled = false;
+            }
+            else {
+                buttonConfirmChangeLNVRServer.IsEnabled = true;
+            }
+        }
+    }
+}
