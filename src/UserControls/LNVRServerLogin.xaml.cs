@@ -12,6 +12,15 @@ namespace BririTor.Common.UserControls
         public LNVRServerLogin()
         {
             InitializeComponent();
+            labelCurrentLNVRServerHeader.Content = UILabel.LabelCurrentLNVRServer;
+            textAddress.Text = UILabel.TextBlockAddress;
+            buttonChangeLNVRServer.Content = UILabel.ButtonChangeLNVRServer;
+            labelChangeLNVRServerHeader.Content = UILabel.LabelNewLNVRServer;
+            textSettingAddress.Text = UILabel.TextBlockSettingAddress;
+            textUserName.Text = UILabel.TextBlockUserName;
+            textPassword.Text = UILabel.TextBlockPassword;
+            buttonConfirmChangeLNVRServer.Content = UILabel.ButtonConfirm;
+            buttonCancelChangeLNVRServer.Content = UILabel.ButtonCancel;
         }
 
         private void TextBox_GotFocus(object sender, RoutedEventArgs e)

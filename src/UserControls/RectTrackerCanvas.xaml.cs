@@ -302,16 +302,13 @@ namespace BririTor.Common.UserControls
                         // = 64, while an exact 64 becomes 96.
                         rt.Width = rt.Width - (rt.Width % gridSize) + gridSize;
                         rt.Height = rt.Height - (rt.Height % gridSize) + gridSize;
-                        // The clamps compare against screenCanvas.Width and Height. If those are
-                        // not set explicitly they are NaN, every comparison is false and no clamp
-                        // happens.
-                        if (oLeft + rt.Width > screenCanvas.Width)
+                        if (oLeft + rt.Width > screenCanvas.ActualWidth)
                         {
-                            rt.Width = screenCanvas.Width - oLeft;
+                            rt.Width = screenCanvas.ActualWidth - oLeft;
                         }
-                        if (oTop + rt.Height > screenCanvas.Height)
+                        if (oTop + rt.Height > screenCanvas.ActualHeight)
                         {
-                            rt.Height = screenCanvas.Height - oTop;
+                            rt.Height = screenCanvas.ActualHeight - oTop;
                         }
 
                         break;
@@ -327,9 +324,9 @@ namespace BririTor.Common.UserControls
                         }
 
                         rt.Height = rt.Height - (rt.Height % gridSize) + gridSize;
-                        if (oTop + rt.Height > screenCanvas.Height)
+                        if (oTop + rt.Height > screenCanvas.ActualHeight)
                         {
-                            rt.Height = screenCanvas.Height - oTop;
+                            rt.Height = screenCanvas.ActualHeight - oTop;
                         }
 
                         break;
@@ -346,9 +343,9 @@ namespace BririTor.Common.UserControls
                         }
 
                         rt.Width = rt.Width - (rt.Width % gridSize) + gridSize;
-                        if (oLeft + rt.Width > screenCanvas.Width)
+                        if (oLeft + rt.Width > screenCanvas.ActualWidth)
                         {
-                            rt.Width = screenCanvas.Width - oLeft;
+                            rt.Width = screenCanvas.ActualWidth - oLeft;
                         }
 
                         break;
@@ -357,28 +354,28 @@ namespace BririTor.Common.UserControls
                     {
                         // A move keeps the size and only shifts the position, pinned to whichever
                         // canvas border would be crossed.
-                        if (newLeft + rt.Width <= screenCanvas.Width
+                        if (newLeft + rt.Width <= screenCanvas.ActualWidth
                             && newLeft >= 0)
                         {
                             rt.SetLeft(newLeft);
                         }
-                        else if (newLeft + rt.Width > screenCanvas.Width)
+                        else if (newLeft + rt.Width > screenCanvas.ActualWidth)
                         {
-                            rt.SetLeft(screenCanvas.Width - rt.Width);
+                            rt.SetLeft(screenCanvas.ActualWidth - rt.Width);
                         }
                         else if (newLeft < 0)
                         {
                             rt.SetLeft(0);
                         }
 
-                        if (newTop + rt.Height <= screenCanvas.Height
+                        if (newTop + rt.Height <= screenCanvas.ActualHeight
                             && newTop >= 0)
                         {
                             rt.SetTop(newTop);
                         }
-                        else if (newTop + rt.Height > screenCanvas.Height)
+                        else if (newTop + rt.Height > screenCanvas.ActualHeight)
                         {
-                            rt.SetTop(screenCanvas.Height - rt.Height);
+                            rt.SetTop(screenCanvas.ActualHeight - rt.Height);
                         }
                         else if (newTop < 0)
                         {

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -27,6 +28,10 @@ namespace BririTor.Common.UserControls
         private SplashWindow()
         {
             InitializeComponent(); 
+            aboutSoftwareName.Text = UILabel.Title;
+            aboutVersion.Text = UILabel.Version + " " + Assembly.GetEntryAssembly().GetName().Version;
+            aboutCompanyInfo.Text = UILabel.AboutCompanyInfo;
+            textMessage.Text = UILabel.LoadingMessage;
             DispatcherTimer timer = new DispatcherTimer(DispatcherPriority.Send);
             timer.Interval = new TimeSpan(0, 0, 0, 0, UpdateInterval);
             timer.Tick += new EventHandler(SetProgress);

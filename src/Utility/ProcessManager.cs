@@ -49,7 +49,7 @@ namespace BririTor.Common.Utility
             foreach (Process process in processList)
             {
                 if ((process.Id != curProcess.Id) &&
-                    (Path.GetFullPath(Assembly.GetExecutingAssembly().Location) ==
+                    (Path.GetFullPath(Assembly.GetEntryAssembly().Location) ==
                     Path.GetFullPath(process.MainModule.FileName)))
                 {
                     return true;

@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using BririTor.Common.Utility;
 using Xunit;
 
@@ -55,6 +59,29 @@ namespace BririTor.Common.Tests
             {
                 Trace.Listeners.Remove(listener);
             }
+        }
+
+        [Fact]
+        public void OpenWebSiteStartsTheBrowserWithAnHttpAddress()
+        {
+            // stubs/IExplore.exe stands in for the browser and appends each address to IEXPLORE_LOG.
+            string testFolder = Path.GetDirectoryName(typeof(ProcessManagerTests).Assembly.Location);
+            string stubsFolder = Path.GetFullPath(Path.Combine(testFolder, "../../../../../stubs"));
+            string log = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("PATH", stubsFolder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("IEXPLORE_LOG", log);
+
+            ProcessManager.OpenWebSite("www.example.com");
+            ProcessManager.OpenWebSite("http://www.example.com/feedback");
+
+            string[] addresses = File.ReadAllLines(log);
+            for (int wait = 0; addresses.Length < 2 && wait < 100; wait++)
+            {
+                Thread.Sleep(50);
+                addresses = File.ReadAllLines(log);
+            }
+            File.Delete(log);
+            Assert.Equal(new[] { "http://www.example.com", "http://www.example.com/feedback" }, addresses.OrderBy(a => a.Length));
         }
     }
 }
