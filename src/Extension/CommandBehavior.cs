@@ -264,7 +264,7 @@ namespace BririTor.Common.Extension
                 var commandParameterBinding = BindingOperations.GetBinding(commandBinding, CommandBinding.CommandParameterProperty);
                 if (commandParameterBinding != null && !string.IsNullOrEmpty(commandParameterBinding.ElementName))
                 {
-                    var parameterBinding = new Binding(commandParameterBinding.Path.Path);
+                    var parameterBinding = new Binding(commandParameterBinding.Path != null ? commandParameterBinding.Path.Path : null);
                     parameterBinding.Source = GetElementSource(element, commandParameterBinding.ElementName);
                     commandBinding.SetBinding(
                         CommandBinding.CommandParameterProperty, 
@@ -293,7 +293,7 @@ namespace BririTor.Common.Extension
             if (elementSource == null)
             {
                 var elementParent = DependencyObjectExtension.FindParent(element, typeof(System.Windows.Controls.UserControl));
-                return ((System.Windows.Controls.UserControl)elementParent).FindName(elementName);
+                return elementParent != null ? ((System.Windows.Controls.UserControl)elementParent).FindName(elementName) : null;
             }
 
             return elementSource;        

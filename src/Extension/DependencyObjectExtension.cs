@@ -23,6 +23,10 @@ namespace BririTor.Common.Extension
                 {
                     target = VisualTreeHelper.GetParent(lastTarget);
                 }
+                else
+                {
+                    target = null;
+                }
                 
                 if (target == null)
                 {

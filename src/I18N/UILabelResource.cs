@@ -66,10 +66,8 @@ namespace BririTor.Common.I18N
         /// <returns>Value of the requested key</returns>
         public static String GetValue(String key)
         {
-            // The lookup follows the thread's CurrentCulture rather than CurrentUICulture, so
-            // changing only the UI culture does not switch these texts. An unknown key returns
-            // null.
-            return rm.GetString(key, Thread.CurrentThread.CurrentCulture);
+            // The lookup follows the thread's CurrentUICulture. An unknown key returns null.
+            return rm.GetString(key, Thread.CurrentThread.CurrentUICulture);
         }
     }
 }

@@ -177,19 +177,27 @@ namespace BririTor.Common.UserControls
             if (sender != null && sender is RectTrackerCanvas)
             {
                 var trackerCanvas = sender as RectTrackerCanvas;
+                var oldList = e.OldValue as ObservableCollection<MDRegionInfoModel>;
+                if (oldList != null)
+                {
+                    oldList.CollectionChanged -= trackerCanvas.MDRegionListCollectionChanged;
+                }
                 trackerCanvas.MDRegionListChangedHandler();
             }
         }
 
         /// <summary>
         /// Builds trackers for the current list, then follows later changes to it so trackers stay
-        /// in step.
+        /// in step. A null list removes every tracker.
         /// </summary>
         private void MDRegionListChangedHandler()
         {
-            RefreshRectTrackers(MDRegionList);
+            RefreshRectTrackers(MDRegionList ?? new ObservableCollection<MDRegionInfoModel>());
 
-            MDRegionList.CollectionChanged += MDRegionListCollectionChanged;
+            if (MDRegionList != null)
+            {
+                MDRegionList.CollectionChanged += MDRegionListCollectionChanged;
+            }
         }
 
         private void MDRegionListCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

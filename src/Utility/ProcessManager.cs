@@ -14,6 +14,7 @@ namespace BririTor.Common.Utility
         private const string IExplorerName = "IExplore.exe";
         private const string HttpAddressFormater = @"http://{0}";
         private const string HttpAddressHeader = "http://";
+        private const string HttpsAddressHeader = "https://";
 
         private static readonly string MessageInvalidPath = UILabelResource.GetValue("MessageInvalidPath");
         
@@ -60,7 +61,8 @@ namespace BririTor.Common.Utility
 
         public static void OpenWebSite(string httpPath)
         {
-            if (!httpPath.StartsWith(HttpAddressHeader, StringComparison.CurrentCultureIgnoreCase))
+            if (!httpPath.StartsWith(HttpAddressHeader, StringComparison.CurrentCultureIgnoreCase) &&
+                !httpPath.StartsWith(HttpsAddressHeader, StringComparison.CurrentCultureIgnoreCase))
             {
                 httpPath = string.Format(HttpAddressFormater, httpPath);
             }

@@ -73,15 +73,16 @@ namespace BririTor.Common.Tests
 
             ProcessManager.OpenWebSite("www.example.com");
             ProcessManager.OpenWebSite("http://www.example.com/feedback");
+            ProcessManager.OpenWebSite("https://www.example.com/secure");
 
             string[] addresses = File.ReadAllLines(log);
-            for (int wait = 0; addresses.Length < 2 && wait < 100; wait++)
+            for (int wait = 0; addresses.Length < 3 && wait < 100; wait++)
             {
                 Thread.Sleep(50);
                 addresses = File.ReadAllLines(log);
             }
             File.Delete(log);
-            Assert.Equal(new[] { "http://www.example.com", "http://www.example.com/feedback" }, addresses.OrderBy(a => a.Length));
+            Assert.Equal(new[] { "http://www.example.com", "http://www.example.com/feedback", "https://www.example.com/secure" }, addresses.OrderBy(a => a, StringComparer.Ordinal));
         }
     }
 }
