@@ -289,10 +289,10 @@ namespace BririTor.Common.UserControls
 
             // rr and rb are the inclusive right and bottom edges. For example, left 32 and width
             // 64 give rr = 95, so width = rr - left + 1.
-            double rt = Canvas.GetLeft(this);
-            double rr = rt + this.Width - 1;
-            double rtp = Canvas.GetTop(this);
-            double rb = rtp + this.Height - 1;
+            double rl = Canvas.GetLeft(this);
+            double rr = rl + this.Width - 1;
+            double rt = Canvas.GetTop(this);
+            double rb = rt + this.Height - 1;
 
             // The first move after a mouse-created start grabs the bottom-right handle and treats
             // the gesture as a drag of that handle. It runs only once.
@@ -336,7 +336,7 @@ namespace BririTor.Common.UserControls
                 Canvas.SetLeft(this, newLeft);
 
                 double newWidth = rr - newLeft + 1;
-                double newHeight = curTop + GetRightBottomOffset(curTop) - rtp;
+                double newHeight = curTop + GetRightBottomOffset(curTop) - rt;
 
                 this.Width = newWidth;
                 // Height never drops to zero or below. It falls back to the minimum of 1.
@@ -350,7 +350,7 @@ namespace BririTor.Common.UserControls
 
                 Canvas.SetTop(this, newTop);
 
-                double newWidth = curLeft + GetRightBottomOffset(curLeft) - rt;
+                double newWidth = curLeft + GetRightBottomOffset(curLeft) - rl;
                 double newHeight = rb - newTop + 1;
 
                 this.Width = newWidth > 0 ? newWidth : GetMinSize();
@@ -360,8 +360,8 @@ namespace BririTor.Common.UserControls
             }
             else if (sender.Equals(rightBottomHandle))
             {
-                double newWidth = curLeft + GetRightBottomOffset(curLeft) - rt;
-                double newHeight = curTop + GetRightBottomOffset(curTop) - rtp;
+                double newWidth = curLeft + GetRightBottomOffset(curLeft) - rl;
+                double newHeight = curTop + GetRightBottomOffset(curTop) - rt;
 
                 this.Width = newWidth > 0 ? newWidth : GetMinSize();
                 this.Height = newHeight > 0 ? newHeight : GetMinSize();
