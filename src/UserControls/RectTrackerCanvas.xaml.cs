@@ -274,8 +274,8 @@ namespace BririTor.Common.UserControls
             // to a full grid cell.
             if (rt.IsCreating && rt.Width < MinAddingSize && rt.Height < MinAddingSize)
             {
-                rt.Width = 1;
-                rt.Height = 1;
+                rt.Width = MinDrawingSize;
+                rt.Height = MinDrawingSize;
                 return;
             }
 
