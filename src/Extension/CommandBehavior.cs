@@ -363,7 +363,7 @@ namespace BririTor.Common.Extension
                 else
                 {
                     command = (ICommand)this.EventSource.GetValue(CommandProperty);
-                    commandParameter = (object)this.EventSource.GetValue(CommandParameterProperty);
+                    commandParameter = this.EventSource.GetValue(CommandParameterProperty);
                     useArgumentAsCommandParameter = (bool)this.EventSource.GetValue(UseArgumentAsParameterProperty);
 
 
