@@ -8,7 +8,7 @@ namespace BririTor.Common.Utility
     public class Arithmetic
     {
         private const string DefaultKey = "KEY-HERE";
-        private const string EightBitKey = "{0}bc";
+        private const string EightByteKeyFormat = "{0}bc";
         private const string DefaultIV = "IV--HERE";
 
         public static string Encrypt(string data, string key, string iv)
@@ -97,7 +97,7 @@ namespace BririTor.Common.Utility
             string encryptKey = string.Empty;
             try
             {
-                encryptKey = string.Format(EightBitKey, key.Substring(key.Length - 6, 6));
+                encryptKey = string.Format(EightByteKeyFormat, key.Substring(key.Length - 6, 6));
             }
             catch (Exception)
             {
@@ -119,7 +119,7 @@ namespace BririTor.Common.Utility
             string encryptKey = string.Empty;
             try
             {
-                encryptKey = string.Format(EightBitKey, key.Substring(key.Length - 6, 6));
+                encryptKey = string.Format(EightByteKeyFormat, key.Substring(key.Length - 6, 6));
             }
             catch (Exception)
             {
