@@ -224,8 +224,8 @@ namespace BririTor.Common.UserControls
 
                 // PointToScreen returns screen coordinates, which SetCursorPos takes as whole
                 // pixels, so the values are truncated.
-                System.Windows.Point ap = this.PointToScreen(new System.Windows.Point(left, top));
-                SetCursorPos((int)ap.X, (int)ap.Y);
+                System.Windows.Point screenPoint = this.PointToScreen(new System.Windows.Point(left, top));
+                SetCursorPos((int)screenPoint.X, (int)screenPoint.Y);
             }
         }
 
